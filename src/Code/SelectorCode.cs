@@ -8,7 +8,6 @@ using System.ServiceModel;
 using DiagonalGest.Web.Common.Models.Base.Filters;
 using DGEST.Shared;
 using Shared.ServiceContracts.Nacional.Inmuebles;
-using Generic.Interfaces.ExtensionMethods;
 using Shared.ServiceContracts.Nacional.Maestros;
 using Shared.ServiceContracts.Nacional.RecuperacionPosesion;
 using Shared.ServiceContracts.Nacional.Tramitaciones;
