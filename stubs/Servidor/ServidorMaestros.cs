@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Web.Script.Serialization;
 using Generic.ModeledBusiness;
 using Generic.Utiles;
@@ -113,6 +114,9 @@ namespace Stubs.Servidor
             var binding = new NetTcpBinding(SecurityMode.None);
             foreach (var endpoint in Endpoints)
                 servidor.mHost.AddServiceEndpoint(endpoint.Key, binding, endpoint.Value);
+            // One session at a time: Mono's net.tcp listener can drop a connection accepted while the
+            // previous session's channel is still closing, and that client's Open() then waits for ever.
+            servidor.mHost.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1 });
             servidor.mHost.Open();
             return servidor;
         }
