@@ -9,14 +9,19 @@ namespace Landanor.ClasesComunes.Cache
     {
         #region InstanciaSingleton
         private static InMemoryCache _memoryCache;
+        private static readonly object _bloqueo = new object();
         public static InMemoryCache MemoryCache
         {
             get
             {
                 // Created on first access, so the cache starts empty until something fills it.
-                if (_memoryCache == null)
+                // The lock keeps two first readers from each creating an instance.
+                lock (_bloqueo)
                 {
-                    _memoryCache = new InMemoryCache();
+                    if (_memoryCache == null)
+                    {
+                        _memoryCache = new InMemoryCache();
+                    }
                 }
 
                 return _memoryCache;

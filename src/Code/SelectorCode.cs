@@ -306,9 +306,9 @@ namespace Landanor.ClasesComunes.Code
                                 clientFilterGSP.CodigoProcedencia.Value = (int)Shared.Tipos.TipoProcedencia.Transicion;
                         }
 
-                        // Whenever ValoresPreFiltro is non-empty, its whole text replaces any
-                        // origin set above, so the '#' substring only stands when this is skipped.
-                        if (filtro.ValoresPreFiltro != null && filtro.ValoresPreFiltro != string.Empty)
+                        // A non-empty ValoresPreFiltro without '#' (any, for a logged-in user) is
+                        // taken whole as the origin, replacing the one set above.
+                        if (filtro.ValoresPreFiltro != null && filtro.ValoresPreFiltro != string.Empty && (user != null || !filtro.ValoresPreFiltro.Contains("#")))
                         {
                             clientFilterGSP.CodigoProcedencia.Value = filtro.ValoresPreFiltro;
                         }
