@@ -74,8 +74,7 @@ namespace Landanor.ClasesComunes.Code
                             }                                                        
                             clientFilterProcedencia.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                             clientFilterProcedencia.Nombre.Value = filtro.Nombre;
-                            EntProcedenciaRequest clientFilterProcedenciaAux = clientFilterProcedencia as EntProcedenciaRequest;
-                            var data = serviceConns.Client.Get((EntProcedenciaRequest)clientFilterProcedenciaAux).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                            var data = serviceConns.Client.Get(clientFilterProcedencia).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                             {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre,
@@ -137,7 +136,7 @@ namespace Landanor.ClasesComunes.Code
                         }
                         clientFilterAct.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterAct.Nombre.Value = filtro.Nombre;
-                        var dataAct = (serviceActi.Client.Get((EntActividadRequest)clientFilterAct) as List<Shared.BusinessLogic.Nacional.Maestros.EntActividadModel>).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataAct = serviceActi.Client.Get(clientFilterAct).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre
@@ -168,7 +167,7 @@ namespace Landanor.ClasesComunes.Code
                         {
                             clientFilterEmp.CodigoGrupo.Value = 1;
                         }
-                        var dataEmp = ((IEnumerable<Shared.BusinessLogic.Nacional.Maestros.EntEmpresaModel>)serviceEmp.Client.Get((EntEmpresaRequest)clientFilterEmp)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataEmp = serviceEmp.Client.Get(clientFilterEmp).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre
@@ -192,7 +191,7 @@ namespace Landanor.ClasesComunes.Code
                         // Asks the dialog to show ColumnaSecundaria, which here holds the office's
                         // origin name.
                         filtro.MostrarColumnaSecundaria = true;
-                        var dataOfi = ((IEnumerable<Shared.BusinessLogic.Nacional.Maestros.EntOficinaModel>)serviceOfi.Client.Get((EntOficinaRequest)clientFilterOfi)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataOfi = serviceOfi.Client.Get(clientFilterOfi).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre,
@@ -245,7 +244,7 @@ namespace Landanor.ClasesComunes.Code
                                 clientFilterPro.CodigoINE.Value = prefiltros["CodigoINE"].ToString();
                             }
                         }
-                        var dataProv = ((IEnumerable<Shared.BusinessLogic.Nacional.Maestros.EntProvinciaModel>)serviceProv.Client.Get((Shared.BusinessLogic.Nacional.Maestros.EntProvinciaRequest)clientFilterPro)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataProv = serviceProv.Client.Get(clientFilterPro).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre
@@ -279,7 +278,7 @@ namespace Landanor.ClasesComunes.Code
                         // Caps the result at 500 rows, because a municipality search with little
                         // or no text would otherwise return the whole table.
                         clientFilterMun.TopQuery = 500;
-                        var dataMun = ((IEnumerable<Shared.BusinessLogic.Nacional.Maestros.EntMunicipioModel>)serviceMun.Client.Get((Shared.BusinessLogic.Nacional.Maestros.EntMunicipioRequest)clientFilterMun)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataMun = serviceMun.Client.Get(clientFilterMun).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre
@@ -326,7 +325,7 @@ namespace Landanor.ClasesComunes.Code
 
                         // This service uses the streamed binding and needs the user's token,
                         // unlike most services here.
-                        var dataGSP = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntGrupoServicioProcedenciaModel>)serviceGrupoServicioProcedencia.Client.Get((EntGrupoServicioProcedenciaRequest)clientFilterGSP, TokenService.UserToken)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataGSP = serviceGrupoServicioProcedencia.Client.Get(clientFilterGSP, TokenService.UserToken).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Servicio
@@ -417,7 +416,7 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterEGestions.Nombre.ColumnIsVisible = true;
                         clientFilterEGestions.Nombre.ColumnWidth = 250;
 
-                        var dataEGestions = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntEstadoGestionModel>)serviceEstadoGestion.Client.Get((EntEstadoGestionRequest)clientFilterEGestions)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataEGestions = serviceEstadoGestion.Client.Get(clientFilterEGestions).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre,
@@ -450,7 +449,7 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterTiPe.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterTiPe.Nombre.ColumnIsVisible = true;
                         clientFilterTiPe.Nombre.ColumnWidth = 250;
-                        var dataTiPe = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoPedidoModel>)serviceTipoPedido.Client.Get((EntTipoPedidoRequest)clientFilterTiPe)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataTiPe = serviceTipoPedido.Client.Get(clientFilterTiPe).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre,
@@ -473,7 +472,7 @@ namespace Landanor.ClasesComunes.Code
                         }
                         filtro.MostrarColumnaSecundaria = true;
                         
-                        var dataProSitPos = ((IEnumerable<Shared.BusinessLogic.Nacional.RecuperacionPosesion.EntProcedenciaSituacionPosesoriaModel>)serviceProcSitPos.Client.Get((EntProcedenciaSituacionPosesoriaRequest)clientFilterProcSitPos)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataProSitPos = serviceProcSitPos.Client.Get(clientFilterProcSitPos).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.SituacionPosesoria,
@@ -495,7 +494,7 @@ namespace Landanor.ClasesComunes.Code
                         }
                         filtro.MostrarColumnaSecundaria = true;
 
-                        var dataProcRecTipFin = ((IEnumerable<Shared.BusinessLogic.Nacional.RecuperacionPosesion.EntProcedenciaRecuperacionTipoFincaModel>)serviceProcRecTipFin.Client.Get((EntProcedenciaRecuperacionTipoFincaRequest)clientFilterProcRecTipFin)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataProcRecTipFin = serviceProcRecTipFin.Client.Get(clientFilterProcRecTipFin).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.TipoFinca,
@@ -532,7 +531,7 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterTiEsCo.Procedencia.ColumnIsVisible = true;
                         clientFilterTiEsCo.Procedencia.ColumnWidth = 200;
                         filtro.MostrarColumnaSecundaria = true;
-                        var dataTiEsCo = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoEstadoComercialModel>)serviceTipoEstCom.Client.Get((EntTipoEstadoComercialRequest)clientFilterTiEsCo)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataTiEsCo = serviceTipoEstCom.Client.Get(clientFilterTiEsCo).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Descripcion,
@@ -574,7 +573,7 @@ namespace Landanor.ClasesComunes.Code
                         // date, and a date after today still counts as active. A row withdrawn
                         // today is excluded. The filter runs here, after the service has returned
                         // its rows.
-                        var dataGsPrPr = serviceConnsLoca.Client.Get(clientFilterGsPrPr).Cast<EntGrupoServicioProcedenciaProveedorModel>().Where(grupoServicioProcedenciaProveedor => grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia == DateTime.MinValue || grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia > DateTime.Today).ToList().Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataGsPrPr = serviceConnsLoca.Client.Get(clientFilterGsPrPr).Where(grupoServicioProcedenciaProveedor => grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia == DateTime.MinValue || grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia > DateTime.Today).ToList().Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                                 {
                                     Id = c.Codigo.ToString(),
                                     Nombre = c.Servicio,
@@ -593,7 +592,7 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterPer.TopQuery = 500;
                         filtro.MostrarColumnaSecundaria = true;
 
-                        var dataPer = ((IEnumerable<Shared.BusinessLogic.Nacional.Tramitaciones.EntPersonaModel>)servicePer.Client.Get((EntPersonaRequest)clientFilterPer)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataPer = servicePer.Client.Get(clientFilterPer).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre,
@@ -611,7 +610,7 @@ namespace Landanor.ClasesComunes.Code
                             clientFilterSitPrePos.CodigoProcedencia.Value = prefiltros["CodigoProcedencia"].ToString();
                         }
                         filtro.MostrarColumnaSecundaria = true;
-                        var dataSitPrePos = ((IEnumerable<Shared.BusinessLogic.Nacional.RecuperacionPosesion.EntSituacionPrePosesoriaModel>)serviceSitPrePos.Client.Get((EntSituacionPrePosesoriaRequest)clientFilterSitPrePos)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataSitPrePos = serviceSitPrePos.Client.Get(clientFilterSitPrePos).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Descripcion,
@@ -624,7 +623,7 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceTipoSitJur;
                         clientFilterTiSiJuFi.Descripcion.Value = filtro.Nombre;
                         clientFilterTiSiJuFi.Descripcion.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
-                        var dataTiSiJu = ((IEnumerable<Shared.BusinessLogic.Nacional.RecuperacionPosesion.EntSituacionJuridicaFincaModel>)serviceTipoSitJur.Client.Get((EntSituacionJuridicaFincaRequest)clientFilterTiSiJuFi)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataTiSiJu = serviceTipoSitJur.Client.Get(clientFilterTiSiJuFi).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Descripcion
@@ -637,7 +636,7 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterJuz.Nombre.Value = filtro.Nombre;
                         clientFilterJuz.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         filtro.MostrarColumnaSecundaria = true;
-                        var dataJuzgado = ((IEnumerable<Shared.BusinessLogic.Nacional.Maestros.EntJuzgadoModel>)serviceJuzgado.Client.Get((EntJuzgadoRequest)clientFilterJuz)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataJuzgado = serviceJuzgado.Client.Get(clientFilterJuz).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.Nombre,
@@ -660,7 +659,7 @@ namespace Landanor.ClasesComunes.Code
                         }
                         filtro.MostrarColumnaSecundaria = true;
                         // This service also uses the streamed binding and needs the user token.
-                        var dataInmuebleGarantia = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntPromocionModel>)promoWcfClient.Client.Get((EntPromocionRequest)promoRequest, TokenService.UserToken)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataInmuebleGarantia = promoWcfClient.Client.Get(promoRequest, TokenService.UserToken).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.CodigoActivo,
@@ -675,7 +674,7 @@ namespace Landanor.ClasesComunes.Code
                         ra.Nombre.Value = filtro.Nombre;
                         ra.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         filtro.MostrarColumnaSecundaria = true;
-                        var datares = ((IEnumerable<EntRegistroModel>)regsitroPropWcfClient.Client.Get(ra)).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var datares = regsitroPropWcfClient.Client.Get(ra).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = string.Format("{0}{1}", c.Nombre, c.NumeroRegistro > 0 ? " " + c.NumeroRegistro.ToString() : string.Empty),
@@ -745,7 +744,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterEGestions = FillFilter<EntEstadoGestionRequest>(new EntEstadoGestionRequest(), filtro);
                         clientFilterEGestions.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterEGestions.TopQuery = 500;
-                        var dataEGestions = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntEstadoGestionModel>)serviceEstadoGestion.Client.Get((EntEstadoGestionRequest)clientFilterEGestions)).Select(c => new Dictionary<string, string>
+                        var dataEGestions = serviceEstadoGestion.Client.Get(clientFilterEGestions).Select(c => new Dictionary<string, string>
                         {
                             {"Codigo", c.Codigo.ToString()},
                             {"Nombre",c.Nombre},
@@ -762,7 +761,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterTiPe = FillFilter<EntTipoPedidoRequest>(new EntTipoPedidoRequest(), filtro);
                         clientFilterTiPe.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterTiPe.TopQuery = 500;
-                        var dataTiPe = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoPedidoModel>)serviceTipoPedido.Client.Get((EntTipoPedidoRequest)clientFilterTiPe)).Select(c => new Dictionary<string, string>
+                        var dataTiPe = serviceTipoPedido.Client.Get(clientFilterTiPe).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "CodigoProcedencia", c.CodigoProcedencia.ToString() },
@@ -804,7 +803,7 @@ namespace Landanor.ClasesComunes.Code
                         // Provinces come back sorted by name, ascending.
                         clientFilterProvincia.Nombre.ColumnOrder = Generic.ModeledBusiness.ColumnOrderType.Ascending;
                         clientFilterProvincia.OrderList.Add(clientFilterProvincia.Nombre);
-                        var dataProvincia = ((IEnumerable<Shared.BusinessLogic.Skynet.Global.EntProvinciaModel>)serviceProvincia.Client.Get((Shared.BusinessLogic.Skynet.Global.EntProvinciaRequest)clientFilterProvincia)).Select(c => new Dictionary<string, string>
+                        var dataProvincia = serviceProvincia.Client.Get(clientFilterProvincia).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Nombre", c.Nombre.ToString() },
@@ -819,7 +818,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterMunicipio = FillFilter<Shared.BusinessLogic.Skynet.Global.EntMunicipioRequest>(new Shared.BusinessLogic.Skynet.Global.EntMunicipioRequest(), filtro);
                         clientFilterMunicipio.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterMunicipio.TopQuery = 500;
-                        var dataMunicipio = ((IEnumerable<Shared.BusinessLogic.Skynet.Global.EntMunicipioModel>)serviceMunicipio.Client.Get((Shared.BusinessLogic.Skynet.Global.EntMunicipioRequest)clientFilterMunicipio)).Select(c => new Dictionary<string, string>
+                        var dataMunicipio = serviceMunicipio.Client.Get(clientFilterMunicipio).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Nombre", c.Nombre.ToString() }
@@ -846,7 +845,7 @@ namespace Landanor.ClasesComunes.Code
                         // Results are sorted by trade name, ascending.
                         clientFilterUO.NombreComercial.ColumnOrder = Generic.ModeledBusiness.ColumnOrderType.Ascending;
                         clientFilterUO.OrderList.Add(clientFilterUO.NombreComercial);
-                        var dataUO = ((IEnumerable<Shared.BusinessLogic.Skynet.Empresa.EntUnidadOperativaModel>)serviceUO.Client.Get((EntUnidadOperativaRequest)clientFilterUO)).Select(c => new Dictionary<string, string>
+                        var dataUO = serviceUO.Client.Get(clientFilterUO).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Nombre", c.Nombre.ToString() },
@@ -863,7 +862,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterNot = FillFilter<EntNotariaRequest>(new EntNotariaRequest(), filtro);
                         clientFilterNot.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterNot.TopQuery = 500;
-                        var dataNotaria = ((IEnumerable<Shared.BusinessLogic.Skynet.Global.EntNotariaModel>)serviceNotaria.Client.Get((EntNotariaRequest)clientFilterNot)).Select(c => new Dictionary<string, string>
+                        var dataNotaria = serviceNotaria.Client.Get(clientFilterNot).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Nombre", c.Nombre.ToString() }
@@ -876,7 +875,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterProd = FillFilter<EntProductoRequest>(new EntProductoRequest(), filtro);
                         clientFilterProd.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterProd.TopQuery = 500;
-                        var dataProducto = ((IEnumerable<Shared.BusinessLogic.Skynet.Empresa.EntProductoModel>)serviceProducto.Client.Get((EntProductoRequest)clientFilterProd)).Select(c => new Dictionary<string, string>
+                        var dataProducto = serviceProducto.Client.Get(clientFilterProd).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Nombre", c.Nombre.ToString() }
@@ -899,7 +898,7 @@ namespace Landanor.ClasesComunes.Code
                         // one list. The match is a case-insensitive substring test, and an empty
                         // filter keeps every act. For example "comp" matches "Compraventa".
                         var dataProductoActo = serviceProductoActo.Client.GetWithSubItems(clientFilterProdActo, true, true, true).Where(p => p.Actos != null && p.Actos.Count > 0)
-                            .SelectMany(p => p.Actos.Select(a => a)).ToList().Where(a => string.IsNullOrEmpty(strNombreActoFiltro) || a.Acto.ToUpperInvariant().Contains(strNombreActoFiltro.ToUpperInvariant()))
+                            .SelectMany(p => p.Actos).ToList().Where(a => string.IsNullOrEmpty(strNombreActoFiltro) || a.Acto.ToUpperInvariant().Contains(strNombreActoFiltro.ToUpperInvariant()))
                             .Select(a => new Dictionary<string, string>
                             {
                                 { "Id", a.IdActo.ToString() },
@@ -920,7 +919,7 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterCnt.PersonaPrimerApellido.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterCnt.PersonaSegundoApellido.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterCnt.TopQuery = 500;
-                        var dataContacto = ((IEnumerable<Shared.BusinessLogic.Skynet.Global.EntContactoModel>)serviceContacto.Client.Get((EntContactoRequest)clientFilterCnt)).Select(c => new Dictionary<string, string>
+                        var dataContacto = serviceContacto.Client.Get(clientFilterCnt).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Persona", c.Persona.ToString() }
@@ -936,9 +935,8 @@ namespace Landanor.ClasesComunes.Code
                         clientFilterProdUnOp.Alias.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterProdUnOp.Alias.ColumnOrder = Generic.ModeledBusiness.ColumnOrderType.Ascending;
                         clientFilterProdUnOp.OrderList.Add(clientFilterProdUnOp.Alias);
-                        // The int's hash code is the int itself, so this requests rows visible on
-                        // the web.
-                        clientFilterProdUnOp.VisibleWeb.Value = ((int)Shared.Tipos.TipoSiNo.Si).GetHashCode();
+                        // Requests rows visible on the web.
+                        clientFilterProdUnOp.VisibleWeb.Value = (int)Shared.Tipos.TipoSiNo.Si;
 
                         var dataProductoUnidadOperativa = serviceProdUnOp.Client.Get(clientFilterProdUnOp);
                         // An optional "Fecha" filter keeps only products that apply on that date.
@@ -961,7 +959,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterProdUnOpOper = FillFilter<EntProductoUnidadOperativaOperacionRequest>(new EntProductoUnidadOperativaOperacionRequest(), filtro);
                         clientFilterProdUnOpOper.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterProdUnOpOper.TopQuery = 500;
-                        var dataProductoUnidadOperativaOperacion = ((IEnumerable<Shared.BusinessLogic.Skynet.Empresa.EntProductoUnidadOperativaOperacionModel>)serviceProdUnOpOper.Client.GetWithSubItems((EntProductoUnidadOperativaOperacionRequest)clientFilterProdUnOpOper, true)).Select(c => new Dictionary<string, string>
+                        var dataProductoUnidadOperativaOperacion = serviceProdUnOpOper.Client.GetWithSubItems(clientFilterProdUnOpOper, true).Select(c => new Dictionary<string, string>
                         {
                             { "Id", c.Id.ToString() },
                             { "Nombre", c.Nombre.ToString() },
@@ -977,7 +975,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterProdUnOpOperAct = FillFilter<EntProductoUOOperacionActoRequest>(new EntProductoUOOperacionActoRequest(), filtro);
                         clientFilterProdUnOpOperAct.Acto.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         clientFilterProdUnOpOperAct.TopQuery = 500;
-                        var dataProductoUnidadOperativaOperacionActo = ((IEnumerable<Shared.BusinessLogic.Skynet.Empresa.EntProductoUOOperacionActoModel>)serviceProdUnOpOperAct.Client.Get((EntProductoUOOperacionActoRequest)clientFilterProdUnOpOperAct)).Select(c => new Dictionary<string, string>
+                        var dataProductoUnidadOperativaOperacionActo = serviceProdUnOpOperAct.Client.Get(clientFilterProdUnOpOperAct).Select(c => new Dictionary<string, string>
                         {
                             { "IdActo", c.IdActo.ToString() },
                             { "Acto", c.Acto.ToString() },
@@ -995,7 +993,7 @@ namespace Landanor.ClasesComunes.Code
                         var clientFilterTipoSeguimiento = FillFilter<EntTipoSeguimientoRequest>(new EntTipoSeguimientoRequest(), filtro);
                         clientFilterTipoSeguimiento.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
 
-                        var dataEntTipoSeguimiento = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoSeguimientoModel>)serviceTipoSeguimiento.Client.Get((EntTipoSeguimientoRequest)clientFilterTipoSeguimiento)).Select(c => new Dictionary<string, string>
+                        var dataEntTipoSeguimiento = serviceTipoSeguimiento.Client.Get(clientFilterTipoSeguimiento).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Nombre", c.Nombre.ToString() }
@@ -1014,7 +1012,7 @@ namespace Landanor.ClasesComunes.Code
                         {
                             clientFilterTipoEstadoGestion.Descripcion.Value = "Finalizado proveedor";
                         }
-                        var dataTipoEstadoGestion = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoEstadoGestionModel>)serviceTipoEstadoGestion.Client.Get((EntTipoEstadoGestionRequest)clientFilterTipoEstadoGestion)).Select(c => new Dictionary<string, string>
+                        var dataTipoEstadoGestion = serviceTipoEstadoGestion.Client.Get(clientFilterTipoEstadoGestion).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Descripcion", c.Descripcion }
@@ -1025,7 +1023,7 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceOrigenLlaves;
                         var clientFilterOrigenLlaves = FillFilter<EntOrigenLlavesRequest>(new EntOrigenLlavesRequest(), filtro);
                         clientFilterOrigenLlaves.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
-                        var dataEntOrigenLlaves = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntOrigenLlavesModel>)serviceOrigenLlaves.Client.Get((EntOrigenLlavesRequest)clientFilterOrigenLlaves)).Select(c => new Dictionary<string, string>
+                        var dataEntOrigenLlaves = serviceOrigenLlaves.Client.Get(clientFilterOrigenLlaves).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Nombre", c.Nombre }
@@ -1036,7 +1034,7 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceTipoLlaves;
                         var clientFilterTipoLlaves = FillFilter<EntTipoLlavesRequest>(new EntTipoLlavesRequest(), filtro);
                         clientFilterTipoLlaves.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
-                        var dataTipoLlaves = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoLlavesModel>)serviceTipoLlaves.Client.Get((EntTipoLlavesRequest)clientFilterTipoLlaves)).Select(c => new Dictionary<string, string>
+                        var dataTipoLlaves = serviceTipoLlaves.Client.Get(clientFilterTipoLlaves).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Nombre", c.Nombre }
@@ -1047,7 +1045,7 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceTipoApertura;
                         var clientFilterTipoApertura = FillFilter<EntTipoAperturaRequest>(new EntTipoAperturaRequest(), filtro);
                         clientFilterTipoApertura.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
-                        var dataEntTipoApertura = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoAperturaModel>)serviceTipoApertura.Client.Get((EntTipoAperturaRequest)clientFilterTipoApertura)).Select(c => new Dictionary<string, string>
+                        var dataEntTipoApertura = serviceTipoApertura.Client.Get(clientFilterTipoApertura).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Nombre", c.Nombre }
@@ -1058,7 +1056,7 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceTipoGestorBanco;
                         var clientFilterTipoGestorBanco = FillFilter<EntGestorBancoRequest>(new EntGestorBancoRequest(), filtro);
                         clientFilterTipoGestorBanco.Gestor.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
-                        var dataEntGestorBanco = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntGestorBancoModel>)serviceTipoGestorBanco.Client.Get((EntGestorBancoRequest)clientFilterTipoGestorBanco)).Select(c => new Dictionary<string, string>
+                        var dataEntGestorBanco = serviceTipoGestorBanco.Client.Get(clientFilterTipoGestorBanco).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Gestor", c.Gestor }
@@ -1069,7 +1067,7 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceTipoContacto;
                         var clientFilterTipoContacto = FillFilter<EntTipoContactoRequest>(new EntTipoContactoRequest(), filtro);
                         clientFilterTipoContacto.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
-                        var dataTipoContacto = ((IEnumerable<Shared.BusinessLogic.Nacional.Inmuebles.EntTipoContactoModel>)serviceTipoContacto.Client.Get((EntTipoContactoRequest)clientFilterTipoContacto)).Select(c => new Dictionary<string, string>
+                        var dataTipoContacto = serviceTipoContacto.Client.Get(clientFilterTipoContacto).Select(c => new Dictionary<string, string>
                         {
                             { "Codigo", c.Codigo.ToString() },
                             { "Nombre", c.Nombre.ToString() }

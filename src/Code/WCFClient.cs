@@ -51,9 +51,9 @@ namespace Landanor.ClasesComunes.Code
             }
             // The first match serves both as the client certificate and as the service certificate
             // argument.
-            certificado = (X509Certificate2)certCollection[0];
+            certificado = certCollection[0];
             this.mProxyAcceso = new ChannelProxy<T>();
-            this.mChannel = mProxyAcceso.GetChannel(identificadorWeb, BindingConfigName.ToString(), BindingType, certificado, certificado, usuario, pass);
+            this.mChannel = mProxyAcceso.GetChannel(identificadorWeb, BindingConfigName, BindingType, certificado, certificado, usuario, pass);
         }
 
         public T Client
