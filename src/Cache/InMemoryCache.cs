@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Web;
-using System.Web.Configuration;
 using Shared.BusinessLogic.Doc;
 using Shared.BusinessLogic.Nacional.Maestros;
 using Shared.BusinessLogic.Nacional.Inmuebles;
@@ -223,7 +222,6 @@ namespace Landanor.ClasesComunes.Cache
             try
             {
                 srv = new WCFClient<IServiceProveedor>("Proveedor", typeof(NetTcpBinding), "NetTcpBinding_Streamed");
-                var context = WebConfigurationManager.AppSettings;
                 // Query
                 var rqst = new EntProveedorRequest();
                 // The request field takes an int, so the enum member is passed through

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using System.Web.Configuration;
 using System.Web.Script.Serialization;
 using System.ServiceModel;
 using DiagonalGest.Web.Common.Models.Base.Filters;
@@ -36,10 +35,8 @@ namespace Landanor.ClasesComunes.Code
         public IEnumerable<DiagonalGest.Web.Common.Models.Base.ModalKeyValue> DoBusqueda(ModalKeyValueFilter filtro)
         {
             ICommunicationObject wcfClient = null;
-            string valorFiltro;
             try
             {
-                valorFiltro = WebConfigurationManager.AppSettings["Servicio.Filtrar"];                
                 Dictionary<string, object> prefiltros = ObtenerPrefiltros(filtro.ValoresPreFiltro);
                 // Enum.Parse is case-sensitive here. It throws for a name that is not a
                 // TipoBusqueda member, and that exception reaches the caller. A valid name with no
@@ -291,8 +288,6 @@ namespace Landanor.ClasesComunes.Code
                         wcfClient = serviceGrupoServicioProcedencia;
 
                         var user = DGEST.Security.Shared.Models.Principal.CustomPrincipal.GetLoggedUser();
-
-                        List<object> tts = new List<object>();
 
                         // With no logged-in user, the service's origin is derived from the
                         // prefilter. A value containing '#' contributes its text from the third
@@ -712,10 +707,8 @@ namespace Landanor.ClasesComunes.Code
         public IEnumerable<Dictionary<string, string>> DoBusquedaExtendido(ModalKeyValueFilter filtro)
         {
             ICommunicationObject wcfClient = null;
-            string valorFiltro;
             try
             {
-                valorFiltro = WebConfigurationManager.AppSettings["Servicio.Filtrar"];                
                 switch (((Shared.Tipos.TipoBusqueda)Enum.Parse(typeof(Shared.Tipos.TipoBusqueda), filtro.TipoBusqueda)))
                 {
                     #region Nacional
