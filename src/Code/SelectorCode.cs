@@ -535,8 +535,8 @@ namespace Landanor.ClasesComunes.Code
                         return dataTiEsCo;
                     case Shared.Tipos.TipoBusqueda.NacionalTipoGrupoServicioProcedenciaProveedor:
                         EntGrupoServicioProcedenciaProveedorRequest clientFilterGsPrPr = new EntGrupoServicioProcedenciaProveedorRequest();
-                        WCFClient<IServiceGrupoServicioProcedenciaProveedor> serviceConnsLoca = new WCFClient<IServiceGrupoServicioProcedenciaProveedor>("GrupoServicioProcedenciaProveedor", typeof(NetTcpBinding), "NetTcpBinding_BufferedSecuredUserName");
-                        wcfClient = serviceConnsLoca;                        
+                        WCFClient<IServiceGrupoServicioProcedenciaProveedor> serviceGsPrPr = new WCFClient<IServiceGrupoServicioProcedenciaProveedor>("GrupoServicioProcedenciaProveedor", typeof(NetTcpBinding), "NetTcpBinding_BufferedSecuredUserName");
+                        wcfClient = serviceGsPrPr;                        
                         if (prefiltros != null && prefiltros.Count > 0)
                         {
                             if (prefiltros != null && prefiltros.Count > 0 && prefiltros.ContainsKey("CodigoProvincia"))
@@ -568,7 +568,7 @@ namespace Landanor.ClasesComunes.Code
                         // date, and a date after today still counts as active. A row withdrawn
                         // today is excluded. The filter runs here, after the service has returned
                         // its rows.
-                        var dataGsPrPr = serviceConnsLoca.Client.Get(clientFilterGsPrPr).Where(grupoServicioProcedenciaProveedor => grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia == DateTime.MinValue || grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia > DateTime.Today).ToList().Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataGsPrPr = serviceGsPrPr.Client.Get(clientFilterGsPrPr).Where(grupoServicioProcedenciaProveedor => grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia == DateTime.MinValue || grupoServicioProcedenciaProveedor.FechaBajaGrupoServicioProcedencia > DateTime.Today).ToList().Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                                 {
                                     Id = c.Codigo.ToString(),
                                     Nombre = c.Servicio,
@@ -654,28 +654,28 @@ namespace Landanor.ClasesComunes.Code
                         }
                         filtro.MostrarColumnaSecundaria = true;
                         // This service also uses the streamed binding and needs the user token.
-                        var dataInmuebleGarantia = promoWcfClient.Client.Get(promoRequest, TokenService.UserToken).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataPromocion = promoWcfClient.Client.Get(promoRequest, TokenService.UserToken).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = c.CodigoActivo,
                             ColumnaSecundaria = c.Municipio
                         });
-                        return dataInmuebleGarantia;
+                        return dataPromocion;
                     case Shared.Tipos.TipoBusqueda.Registros:
-                        EntRegistroRequest ra = new EntRegistroRequest();
-                        WCFClient<IServiceRegistro> regsitroPropWcfClient = new WCFClient<IServiceRegistro>("Registro", typeof(NetTcpBinding), "NetTcpBinding_BufferedSecuredUserName");
-                        wcfClient = regsitroPropWcfClient;
+                        EntRegistroRequest registroRequest = new EntRegistroRequest();
+                        WCFClient<IServiceRegistro> registroPropWcfClient = new WCFClient<IServiceRegistro>("Registro", typeof(NetTcpBinding), "NetTcpBinding_BufferedSecuredUserName");
+                        wcfClient = registroPropWcfClient;
 
-                        ra.Nombre.Value = filtro.Nombre;
-                        ra.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
+                        registroRequest.Nombre.Value = filtro.Nombre;
+                        registroRequest.Nombre.ConditionOperatorType = Generic.ModeledBusiness.ConditionOperatorType.Contains;
                         filtro.MostrarColumnaSecundaria = true;
-                        var datares = regsitroPropWcfClient.Client.Get(ra).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
+                        var dataRegistro = registroPropWcfClient.Client.Get(registroRequest).Select(c => new DiagonalGest.Web.Common.Models.Base.ModalKeyValue
                         {
                             Id = c.Codigo.ToString(),
                             Nombre = string.Format("{0}{1}", c.Nombre, c.NumeroRegistro > 0 ? " " + c.NumeroRegistro.ToString() : string.Empty),
                             ColumnaSecundaria = c.Municipio
                         });
-                        return datares;
+                        return dataRegistro;
                     #endregion
 
                     default:
@@ -1130,12 +1130,12 @@ namespace Landanor.ClasesComunes.Code
             var filters = filtro.Filtros.Where(c => !String.IsNullOrEmpty(c.Value));
             var properties = filterRequest.GetType().GetProperties().Where(c => c.PropertyType == typeof(Generic.ModeledBusiness.Field));
 
-            foreach (var cliteria in filters)
+            foreach (var criteria in filters)
             {
                 // The match on the property name is exact and case-sensitive.
-                var property = properties.Where(c => c.Name == cliteria.Property).FirstOrDefault();
+                var property = properties.Where(c => c.Name == criteria.Property).FirstOrDefault();
                 if (property != default(System.Reflection.PropertyInfo))
-                    (property.GetValue(filterRequest, null) as Generic.ModeledBusiness.Field).Value = cliteria.Value;
+                    (property.GetValue(filterRequest, null) as Generic.ModeledBusiness.Field).Value = criteria.Value;
             }
 
             return filterRequest;
